@@ -7,6 +7,15 @@ namespace LFCTCommandLine
 {
     internal class LfctConvertFile
     {
+        private static int Main(string[] args)
+        {
+            string inputFile;
+            if (CheckParameters(args, out inputFile) != 0)
+                return -1;
+
+            return DoConversion(inputFile) == 1 ? 0 : -1;
+        }
+
         /// <summary>
         /// Expects exactly two arguments: the word ToNewest, compared case-insensitively, and an
         /// existing file path. Returns 0 on success and -1 on any failure. inputFile is empty

@@ -406,10 +406,10 @@ namespace Brirolix.LFCT.Mode1588
                 count = 1;
                 var p = x.Split(',').Select(item => item.Trim()).ToArray();
                 // The first field is always added to the running value. For example, rows 100 and
-                // 50 give 100 and then 150 when DeltaMode is 1, but 100 and 50 when it is not,
-                // because the running value then tracks the last absolute time.
+                // 50 give 100 and then 150 when DeltaMode is 1, because the running value then
+                // tracks the last absolute time, but 100 and 50 when it is not.
                 _binarySamples.Samples[0].Timestamp = long.Parse(p[0], BasePacketFile.UkCulture) + _clockLong;
-                if (((Mode1588Header_V2)_header).DeltaMode != 1)
+                if (((Mode1588Header_V2)_header).DeltaMode == 1)
                     _clockLong = _binarySamples.Samples[0].Timestamp;
                 var i = 0;
                 for (i = 0; i < _binarySamples.Samples[0].PTPData.Length && i + 1 < p.Length; i++)

@@ -1,3 +1,7 @@
+using System.Globalization;
+using System.Linq;
+using Brirolix.LFCT.ServicesPA;
+
 namespace Brirolix.LFCT.NTP
 {
     /// <summary>
@@ -11,6 +15,12 @@ namespace Brirolix.LFCT.NTP
         /// <param name="data">Data instance to use.</param>
         public NTP_Csv(LFCTData data) : base(data, true)
         {
+        }
+
+        /// <inheritdoc/>
+        public override LFCTConversionType SupportedConversionTypes
+        {
+            get { return LFCTConversionType.ToNewer | LFCTConversionType.NtpClientToServices | LFCTConversionType.NtpServerToServices; }
         }
 
         /// <inheritdoc/>
@@ -47,6 +57,26 @@ namespace Brirolix.LFCT.NTP
                 CloseFiles();
                 return false;
             }
+        }
+
+        /// <summary>
+        /// One row T1,T2,T3,T4 (seconds, read as decimals so nanoseconds survive) gives the
+        /// client's record T4, T4 - T3 (flag 1) or the server's record T2, T2 - T1 (flag 0).
+        /// </summary>
+        public override ServicesPASample_V1 ConvertToServicesSample(object samples, ref int count)
+        {
+            var t = ((string)samples).Split(',')
+                .Select(v => decimal.Parse(v, NumberStyles.Float, UkCulture) * (decimal)Sec2Nano).ToArray();
+            bool client = conversionType == LFCTConversionType.NtpClientToServices;
+            var timestamp = client ? t[3] : t[1];
+            var delay = client ? t[3] - t[2] : t[1] - t[0];
+
+            return new ServicesPASample_V1
+            {
+                Timestamp = (ulong)timestamp,
+                Value = unchecked((uint)(int)delay),
+                Flag = (byte)(client ? 1 : 0)
+            };
         }
 
         private void setType(System.Type type)

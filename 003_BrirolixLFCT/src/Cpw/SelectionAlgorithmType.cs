@@ -1,0 +1,7 @@
+namespace Brirolix.LFCT.Cpw
+{
+    public enum SelectionAlgorithmType
+    {
+        BandPercentage
+    }
+}
