@@ -79,6 +79,8 @@ namespace LFCT.Tests
 
             Assert.Equal(-1, Run("LFCTCommandLine", out console, "update", "--input", input, "--output", input + ".out"));
             Assert.Contains("FileIsNotSupportedException", console);
+            Assert.Equal(-1, Run("LfctConvertFile", out console, "ToNewest", input));
+            Assert.Contains("FileIsNotSupportedException", console);
             Assert.Equal(-4, Run("LFCTCommandLine", out console, "update", "--input", input));
         }
 

@@ -13,7 +13,16 @@ namespace LFCTCommandLine
             if (CheckParameters(args, out inputFile) != 0)
                 return -1;
 
-            return DoConversion(inputFile) == 1 ? 0 : -1;
+            try
+            {
+                return DoConversion(inputFile) == 1 ? 0 : -1;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(string.Format("{0} Unexpected error occurred:", DateTime.Now));
+                Console.WriteLine(ex.ToString());
+                return -1;
+            }
         }
 
         /// <summary>
