@@ -35,7 +35,7 @@ namespace LFCT.Tests
             var input = NewFile("v006.csv",
                 "Paragon Capture,0.06,\n1588 Timestamp and Packet Data,\nStart: 2024/01/15 10:30:00,\n" +
                 "Instrument Name,PARAGON-X Serial Number,12345,\nCapture Mode: 6,\n1588 Delta Delay Mode,\n" +
-                "100," + string.Join(",", groups) + "\n200,0x01,0x02\n");
+                "100," + string.Join(",", groups) + "\n200,0x01,0x02\n300," + string.Join(",", groups.Take(30)) + "\n");
             string console;
 
             Assert.Equal(0, Run("LfctConvertFile", out console, "ToNewest", input));
@@ -44,8 +44,9 @@ namespace LFCT.Tests
             Assert.Contains("Instrument Name: PARAGON-X Serial Number,", lines);
             Assert.Contains("Serial Number: 12345,", lines);
             Assert.Contains("Delta Mode: 1,", lines);
-            Assert.Equal("100," + string.Join(",", Enumerable.Range(0, 60).Select(i => i.ToString("x2"))), lines[lines.Length - 2]);
-            Assert.Equal("200" + string.Concat(Enumerable.Repeat(",00", 60)) + ",", lines[lines.Length - 1]);
+            Assert.Equal("100," + string.Join(",", Enumerable.Range(0, 60).Select(i => i.ToString("x2"))), lines[lines.Length - 3]);
+            Assert.Equal("200" + string.Concat(Enumerable.Repeat(",00", 60)) + ",", lines[lines.Length - 2]);
+            Assert.Equal("300" + string.Concat(Enumerable.Repeat(",00", 60)) + ",", lines[lines.Length - 1]);
 
             Assert.Equal(-1, Run("LfctConvertFile", out console, "ToNewest", input));
         }
@@ -101,7 +102,8 @@ namespace LFCT.Tests
         public void CpdToRawWritesBinaryHeaderAndPacketRecords(int deltaMode, long secondTimestamp)
         {
             var input = NewFile("capture.csv", Capture("V1", deltaMode) +
-                "100," + PacketBytes + ",01,02,03,04\n50," + PacketBytes + ",00,00,39,3a\n300,01\n");
+                "100," + PacketBytes + ",01,02,03,04\n50," + string.Join(",", Enumerable.Range(0, 56).Select(i => i == 2 ? "" : "ff")) +
+                ",00,00,39,3a\n300,01\n");
             var output = input + ".bin";
 
             Assert.Equal(1, Convert(LFCTConversionType.CpdToRaw, input, output));
@@ -117,6 +119,7 @@ namespace LFCT.Tests
             Assert.Equal(Enumerable.Range(0, 56).Select(i => (byte)i), bytes.Skip(headerSize + 8).Take(56));
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, bytes.Skip(headerSize + 64).Take(4));
             Assert.Equal(secondTimestamp, BitConverter.ToInt64(bytes, headerSize + 68));
+            Assert.Equal(Enumerable.Range(0, 56).Select(i => (byte)(i == 2 ? 0 : 0xff)), bytes.Skip(headerSize + 68 + 8).Take(56));
             Assert.Equal(new byte[] { 0, 0, 0x39, 0x3a }, bytes.Skip(headerSize + 68 + 64).Take(4));
         }
     }

@@ -89,5 +89,24 @@ namespace LFCT.Tests
             Assert.Equal("A", header.Channel);
             Assert.Equal(0.5e9, header.SamplePeriod);
         }
+
+        [Fact]
+        public void LoadHeaderReadsTimeErrorHeaderItWroteAndChannelSettings()
+        {
+            var cpd = NewFile("te.cpd", "#Title: Sentinel PDV\n#Type: PDV TimeError\n#MeasDesc: 1588 PDV Sync\n#Channel: A\n10.0,0.000001\n10.5,0.000002\n");
+            Assert.Equal(1, Convert(LFCTConversionType.CpdToRaw, cpd, cpd + ".bin"));
+            var header = new SentinelBinaryHeader();
+            using (var reader = new BinaryReader(File.OpenRead(cpd + ".bin")))
+                Assert.True(header.LoadHeader(reader));
+
+            var xml = "<?xml version=\"1.0\" ?><FileDescription><Application Version=\"1.15.1702-20140911\" /><Data Function=\"FWD PDV\" SamplePeriod=\"0.5\" />" +
+                      "<Settings><measure><transparent_mode state=\"off\" /><ch0 ptp_sync_rate=\"16\" ptp_delay_request_rate=\"8\" /></measure></Settings></FileDescription>\n";
+            header = new SentinelBinaryHeader();
+            using (var reader = new BinaryReader(new MemoryStream(System.Text.Encoding.Unicode.GetBytes(xml))))
+                Assert.True(header.LoadHeader(reader));
+            Assert.True(header.DividedCFby2);
+            Assert.Equal(16, header.PtpSyncRate);
+            Assert.Equal(8, header.PtpDelayRequestRate);
+        }
     }
 }

@@ -204,16 +204,15 @@ namespace Brirolix.LFCT.Mode1588
             var s = (string)samples;
             var s1 = s.Replace("0x", "");
             var samp = s1.Replace(" ", "").Split(',');
-            // A short row keeps its timestamp and gets 60 zero bytes, ending with a trailing
-            // comma.
-            if (samp.Length < 15)
+            // A short row, one with fewer than the 61 fields that the loop below swaps, keeps its
+            // timestamp and gets 60 zero bytes, ending with a trailing comma.
+            if (samp.Length < 61)
                 return samp[0] + ",00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,00,";
             for (int z = 0; z < 15; z++)
             {
                 // Group z covers fields 4z+1 to 4z+4, so field 0, the timestamp, is never swapped.
                 // Swapping the outer pair and then the inner pair reverses the group, for example
-                // "aa,bb,cc,dd" becomes "dd,cc,bb,aa". This reads fields 1 to 60, so the row needs
-                // at least 61 fields.
+                // "aa,bb,cc,dd" becomes "dd,cc,bb,aa". This reads fields 1 to 60.
                 var h = z * 4 + 1;
                 var t = samp[h];
                 samp[h] = samp[h + 3];
@@ -414,9 +413,9 @@ namespace Brirolix.LFCT.Mode1588
                 var i = 0;
                 for (i = 0; i < _binarySamples.Samples[0].PTPData.Length && i + 1 < p.Length; i++)
                 {
-                    // The test looks at p[i] while the value comes from p[i + 1], because field 0
-                    // is the timestamp. An unreadable hex byte is stored as 0.
-                    if (p[i] != String.Empty)
+                    // The value comes from p[i + 1], because field 0 is the timestamp. An empty or
+                    // unreadable hex byte is stored as 0, so no byte keeps the previous row's value.
+                    if (p[i + 1] != String.Empty)
                     {
                         byte val;
                         if (!byte.TryParse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture, out val))
@@ -424,6 +423,8 @@ namespace Brirolix.LFCT.Mode1588
 
                         _binarySamples.Samples[0].PTPData[i] = val;
                     }
+                    else
+                        _binarySamples.Samples[0].PTPData[i] = 0;
                 }
                 // The four trailing bytes come right after the last packet byte that was read. A
                 // row without them throws and is caught below as count 0.

@@ -335,18 +335,6 @@ namespace Brirolix.LFCT.Sentinel
                     if (!string.IsNullOrEmpty(_version))
                     {
                         Version = _version;
-
-                        // For measurement FWD PDV, if version is 1.15.-20140911 then we need to divide CF by 2
-                        // as the mediation corrections 1.15-20140911 and later have been doubled
-                        if (MeasurementName.Equals("FWD PDV", StringComparison.InvariantCultureIgnoreCase))
-                        {
-                            // Searches the whole header text, not only the Version attribute.
-                            var matcheVersion = Regex.Match(str, @"(1\.15)\..*?\-(20140911)");
-                            if (matcheVersion.Success)
-                            {
-                                DividedCFby2 = true;
-                            }
-                        }
                     }
 
                     var nodeData = doc.SelectSingleNode("/FileDescription/Data");
@@ -375,6 +363,19 @@ namespace Brirolix.LFCT.Sentinel
                     if (!string.IsNullOrEmpty(measDesc))
                     {
                         MeasurementName = measDesc;
+                    }
+
+                    // For measurement FWD PDV, if version is 1.15.-20140911 then we need to divide CF by 2
+                    // as the mediation corrections 1.15-20140911 and later have been doubled. The name is
+                    // tested here, once it is read and before its clean-up strips "PDV".
+                    if (!string.IsNullOrEmpty(_version) && MeasurementName.Equals("FWD PDV", StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        // Searches the whole header text, not only the Version attribute.
+                        var matcheVersion = Regex.Match(str, @"(1\.15)\..*?\-(20140911)");
+                        if (matcheVersion.Success)
+                        {
+                            DividedCFby2 = true;
+                        }
                     }
 
                     // Strips the protocol and type words so that names from different firmware
@@ -512,8 +513,8 @@ namespace Brirolix.LFCT.Sentinel
                                 // The NTP and PTP settings live in sibling nodes under ptp_synce,
                                 // and the choice depends on the measurement name.
                                 var ptpSynceNode = MeasurementName.ToUpper().Contains("NTP")
-                                    ? channelNode.SelectSingleNode(String.Format("ptp_synce/ntp"))
-                                    : channelNode.SelectSingleNode(String.Format("ptp_synce/ptp"));
+                                    ? channelNode?.SelectSingleNode(String.Format("ptp_synce/ntp"))
+                                    : channelNode?.SelectSingleNode(String.Format("ptp_synce/ptp"));
 
                                 var tmVal = GetXmlAttribute(ptpSynceNode, "normalize_delays").ToLowerInvariant();
                                 // The data is time error only when delay normalisation is off; an
@@ -541,7 +542,7 @@ namespace Brirolix.LFCT.Sentinel
                                         PtpSyncRate = int.Parse(ptpSyncRate);
                                     }
 
-                                    var pDelayRequestRate = GetXmlAttribute(channelNode, "ptp_sync_rate");
+                                    var pDelayRequestRate = GetXmlAttribute(channelNode, "ptp_delay_request_rate");
                                     if (!string.IsNullOrEmpty(pDelayRequestRate))
                                     {
                                         PtpDelayRequestRate = int.Parse(pDelayRequestRate);
@@ -575,7 +576,7 @@ namespace Brirolix.LFCT.Sentinel
                                         }
                                     }
 
-                                    var ethernetNode = channelNode.SelectSingleNode(String.Format("ptp_synce/ethernet"));
+                                    var ethernetNode = channelNode?.SelectSingleNode(String.Format("ptp_synce/ethernet"));
                                     SlaveAddress = GetXmlAttribute(ethernetNode, "ip_address");
 
                                     var vlanEnabled = GetXmlAttribute(ethernetNode, "vlan_enabled");
