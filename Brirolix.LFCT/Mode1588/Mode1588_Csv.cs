@@ -166,10 +166,10 @@ namespace Brirolix.LFCT.Mode1588
             ThrowIncorrectTargetTypeException(currType);
         }
 
-        public Mode1588_Csv_V1 ConvertHeaderFrom006ToV1(object hv1)
+        public Mode1588_Csv_V1 ConvertHeaderFrom006ToV1(object header)
         {
             var h = new Mode1588_Csv_V1();
-            var hv006 = (Mode1588_Csv_006)hv1;
+            var hv006 = (Mode1588_Csv_006)header;
 
             h.Version = "V1";
             h.FileId = "201655557";
@@ -224,84 +224,84 @@ namespace Brirolix.LFCT.Mode1588
             return String.Join(",", samp);
         }
 
-        public Mode1588_Csv_V2 ConvertHeaderFromV1ToV2(object hv1)
+        public Mode1588_Csv_V2 ConvertHeaderFromV1ToV2(object header)
         {
             var h = new Mode1588_Csv_V2();
-            var hv5 = (Mode1588_Csv_V1)hv1;
+            var hv1 = (Mode1588_Csv_V1)header;
 
             h.Version = "V2";
             h.FileId = "201655557";
-            h.StartTime = hv5.StartTime;
-            h.InstrumentName = hv5.InstrumentName;
-            h.SerialNumber = hv5.SerialNumber;
-            if (hv5.InterPacketTimestamp > 0) h.InterPacketTimestamp = hv5.InterPacketTimestamp;
+            h.StartTime = hv1.StartTime;
+            h.InstrumentName = hv1.InstrumentName;
+            h.SerialNumber = hv1.SerialNumber;
+            if (hv1.InterPacketTimestamp > 0) h.InterPacketTimestamp = hv1.InterPacketTimestamp;
             h.OperatingMode = 1;
             h.CaptureMode = 6;
             h.DataRecordSize = 68;
-            h.CFIncluded = hv5.CFIncluded;
-            h.OneStepClock = hv5.OneStepClock;
-            h.DeltaMode = hv5.DeltaMode;
-            h.ESMCMonitoring = hv5.ESMCMonitoring;
-            h.ESMCTxMonitor = hv5.ESMCTxMonitor;
+            h.CFIncluded = hv1.CFIncluded;
+            h.OneStepClock = hv1.OneStepClock;
+            h.DeltaMode = hv1.DeltaMode;
+            h.ESMCMonitoring = hv1.ESMCMonitoring;
+            h.ESMCTxMonitor = hv1.ESMCTxMonitor;
             return h;
         }
-        public Mode1588_Csv_V3 ConvertHeaderFromV2ToV3(object hv2)
+        public Mode1588_Csv_V3 ConvertHeaderFromV2ToV3(object header)
         {
-            var hv3 = (Mode1588_Csv_V2)hv2;
+            var hv2 = (Mode1588_Csv_V2)header;
             return new Mode1588_Csv_V3
             {
                 Version = "V3",
                 TimestampPeriodV3 = 5.0,
                 P2PTimestampPlaneOffsetV3 = 0,
-                FileId = hv3.FileId,
-                InterPacketTimestamp = hv3.InterPacketTimestamp,
-                StartTime = hv3.StartTime,
-                InstrumentName = hv3.InstrumentName,
-                SerialNumber = hv3.SerialNumber,
-                OperatingMode = hv3.OperatingMode,
-                CaptureMode = hv3.CaptureMode,
-                HdrSize = hv3.HdrSize,
-                DataRecordSize = hv3.DataRecordSize,
-                DataFormat = hv3.DataFormat,
-                DeltaMode = hv3.DeltaMode,
-                OneStepClock = hv3.OneStepClock,
-                CFIncluded = hv3.CFIncluded,
-                ESMCMonitoring = hv3.ESMCMonitoring,
-                ESMCTxMonitor = hv3.ESMCTxMonitor,
-                MeasurementId = hv3.MeasurementId,
-                MasterSlave = hv3.MasterSlave,
-                MSCaptureMode = hv3.MSCaptureMode,
-                MSTestConfig = hv3.MSTestConfig,
-                MSDeviceConfig = hv3.MSDeviceConfig,
-                MSPort1SeedToDsource = hv3.MSPort1SeedToDsource,
-                MSPort2SeedToDsource = hv3.MSPort2SeedToDsource,
-                MSPort1TwoStep = hv3.MSPort1TwoStep,
-                MSPort2TwoStep = hv3.MSPort2TwoStep,
-                FirstPacketCounterOffset = hv3.FirstPacketCounterOffset,
-                Port1PTPCounterOffset = hv3.Port1PTPCounterOffset,
-                Port2PTPCounterOffset = hv3.Port2PTPCounterOffset,
-                Port1SeedToD = hv3.Port1SeedToD,
-                Port2SeedToD = hv3.Port2SeedToD,
-                Port1IngressDelay1 = hv3.Port1IngressDelay1,
-                Port1IngressDelay2 = hv3.Port1IngressDelay2,
-                Port1EgressDelay1 = hv3.Port1EgressDelay1,
-                Port1EgressDelay2 = hv3.Port1EgressDelay2,
-                Port2IngressDelay1 = hv3.Port2IngressDelay1,
-                Port2IngressDelay2 = hv3.Port2IngressDelay2,
-                Port2EgressDelay1 = hv3.Port2EgressDelay1,
-                Port2EgressDelay2 = hv3.Port2EgressDelay2,
-                Port1SyncCorrectionField = hv3.Port1SyncCorrectionField,
-                Port1FollowUpCorrectionField = hv3.Port1FollowUpCorrectionField,
-                Port2SyncCorrectionField = hv3.Port2SyncCorrectionField,
-                Port2FollowUpCorrectionField = hv3.Port2FollowUpCorrectionField,
-                Port2DelReqCorrectionField = hv3.Port2DelReqCorrectionField,
-                P1P2IntrinsicDelay = hv3.P1P2IntrinsicDelay,
-                P2P1IntrinsicDelay = hv3.P2P1IntrinsicDelay,
-                Port1AbsoluteTimeofDayCounterOffset = hv3.Port1AbsoluteTimeofDayCounterOffset,
-                Port2AbsoluteTimeofDayCounterOffset = hv3.Port2AbsoluteTimeofDayCounterOffset,
-                TransparentClockCalibrationP1P2 = hv3.TransparentClockCalibrationP1P2,
-                TransparentClockCalibrationP2P1 = hv3.TransparentClockCalibrationP2P1,
-                MasterOutputCsro = hv3.MasterOutputCsro
+                FileId = hv2.FileId,
+                InterPacketTimestamp = hv2.InterPacketTimestamp,
+                StartTime = hv2.StartTime,
+                InstrumentName = hv2.InstrumentName,
+                SerialNumber = hv2.SerialNumber,
+                OperatingMode = hv2.OperatingMode,
+                CaptureMode = hv2.CaptureMode,
+                HdrSize = hv2.HdrSize,
+                DataRecordSize = hv2.DataRecordSize,
+                DataFormat = hv2.DataFormat,
+                DeltaMode = hv2.DeltaMode,
+                OneStepClock = hv2.OneStepClock,
+                CFIncluded = hv2.CFIncluded,
+                ESMCMonitoring = hv2.ESMCMonitoring,
+                ESMCTxMonitor = hv2.ESMCTxMonitor,
+                MeasurementId = hv2.MeasurementId,
+                MasterSlave = hv2.MasterSlave,
+                MSCaptureMode = hv2.MSCaptureMode,
+                MSTestConfig = hv2.MSTestConfig,
+                MSDeviceConfig = hv2.MSDeviceConfig,
+                MSPort1SeedToDsource = hv2.MSPort1SeedToDsource,
+                MSPort2SeedToDsource = hv2.MSPort2SeedToDsource,
+                MSPort1TwoStep = hv2.MSPort1TwoStep,
+                MSPort2TwoStep = hv2.MSPort2TwoStep,
+                FirstPacketCounterOffset = hv2.FirstPacketCounterOffset,
+                Port1PTPCounterOffset = hv2.Port1PTPCounterOffset,
+                Port2PTPCounterOffset = hv2.Port2PTPCounterOffset,
+                Port1SeedToD = hv2.Port1SeedToD,
+                Port2SeedToD = hv2.Port2SeedToD,
+                Port1IngressDelay1 = hv2.Port1IngressDelay1,
+                Port1IngressDelay2 = hv2.Port1IngressDelay2,
+                Port1EgressDelay1 = hv2.Port1EgressDelay1,
+                Port1EgressDelay2 = hv2.Port1EgressDelay2,
+                Port2IngressDelay1 = hv2.Port2IngressDelay1,
+                Port2IngressDelay2 = hv2.Port2IngressDelay2,
+                Port2EgressDelay1 = hv2.Port2EgressDelay1,
+                Port2EgressDelay2 = hv2.Port2EgressDelay2,
+                Port1SyncCorrectionField = hv2.Port1SyncCorrectionField,
+                Port1FollowUpCorrectionField = hv2.Port1FollowUpCorrectionField,
+                Port2SyncCorrectionField = hv2.Port2SyncCorrectionField,
+                Port2FollowUpCorrectionField = hv2.Port2FollowUpCorrectionField,
+                Port2DelReqCorrectionField = hv2.Port2DelReqCorrectionField,
+                P1P2IntrinsicDelay = hv2.P1P2IntrinsicDelay,
+                P2P1IntrinsicDelay = hv2.P2P1IntrinsicDelay,
+                Port1AbsoluteTimeofDayCounterOffset = hv2.Port1AbsoluteTimeofDayCounterOffset,
+                Port2AbsoluteTimeofDayCounterOffset = hv2.Port2AbsoluteTimeofDayCounterOffset,
+                TransparentClockCalibrationP1P2 = hv2.TransparentClockCalibrationP1P2,
+                TransparentClockCalibrationP2P1 = hv2.TransparentClockCalibrationP2P1,
+                MasterOutputCsro = hv2.MasterOutputCsro
             };
         }
         public string ConvertSamplesFromV1ToV2(object samples, int count)
@@ -403,22 +403,22 @@ namespace Brirolix.LFCT.Mode1588
                 var s = (StringSamples)samples;
                 var x = s.Samples;
                 count = 1;
-                var p = x.Split(',').Select(item => item.Trim()).ToArray();
+                var fields = x.Split(',').Select(item => item.Trim()).ToArray();
                 // The first field is always added to the running value. For example, rows 100 and
                 // 50 give 100 and then 150 when DeltaMode is 1, because the running value then
                 // tracks the last absolute time, but 100 and 50 when it is not.
-                _binarySamples.Samples[0].Timestamp = long.Parse(p[0], BasePacketFile.UkCulture) + _clockLong;
+                _binarySamples.Samples[0].Timestamp = long.Parse(fields[0], BasePacketFile.UkCulture) + _clockLong;
                 if (((Mode1588Header_V2)_header).DeltaMode == 1)
                     _clockLong = _binarySamples.Samples[0].Timestamp;
                 var i = 0;
-                for (i = 0; i < _binarySamples.Samples[0].PTPData.Length && i + 1 < p.Length; i++)
+                for (i = 0; i < _binarySamples.Samples[0].PTPData.Length && i + 1 < fields.Length; i++)
                 {
-                    // The value comes from p[i + 1], because field 0 is the timestamp. An empty or
+                    // The value comes from fields[i + 1], because field 0 is the timestamp. An empty or
                     // unreadable hex byte is stored as 0, so no byte keeps the previous row's value.
-                    if (p[i + 1] != String.Empty)
+                    if (fields[i + 1] != String.Empty)
                     {
                         byte val;
-                        if (!byte.TryParse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture, out val))
+                        if (!byte.TryParse(fields[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture, out val))
                             val = 0;
 
                         _binarySamples.Samples[0].PTPData[i] = val;
@@ -428,10 +428,10 @@ namespace Brirolix.LFCT.Mode1588
                 }
                 // The four trailing bytes come right after the last packet byte that was read. A
                 // row without them throws and is caught below as count 0.
-                _binarySamples.Samples[0].Direction = byte.Parse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
-                _binarySamples.Samples[0].C1 = byte.Parse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
-                _binarySamples.Samples[0].Ptp57byte = byte.Parse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
-                _binarySamples.Samples[0].Ptp58byte = byte.Parse(p[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture);
+                _binarySamples.Samples[0].Direction = byte.Parse(fields[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
+                _binarySamples.Samples[0].C1 = byte.Parse(fields[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
+                _binarySamples.Samples[0].Ptp57byte = byte.Parse(fields[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture); i++;
+                _binarySamples.Samples[0].Ptp58byte = byte.Parse(fields[i + 1], System.Globalization.NumberStyles.HexNumber, BasePacketFile.UkCulture);
             }
             catch
             {

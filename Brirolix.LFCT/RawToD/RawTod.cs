@@ -28,7 +28,7 @@ namespace Brirolix.LFCT.RawToD
 
             bool result;
 
-            var magicNumber2 = new byte[]
+            var magicNumber = new byte[]
                                    {
                                        0x01,
                                        0x20,
@@ -43,7 +43,7 @@ namespace Brirolix.LFCT.RawToD
 
             // Accepts the file only when both the fixed four-byte prefix and the version field
             // match. The version is four ASCII bytes padded with NUL characters.
-            result = CompareArray(magicNumber2, header.MagicNumber);
+            result = CompareArray(magicNumber, header.MagicNumber);
 
             string version = Encoding.ASCII.GetString(header.Version);
 

@@ -270,20 +270,20 @@ namespace Brirolix.LFCT.Sentinel
 
                 reader.BaseStream.Seek(HeaderSize, SeekOrigin.Begin);
 
-                var str = new String(chars);
+                var headerText = new String(chars);
 
                 // Defaults to the current time, so a missing or unparsable Time attribute still
                 // leaves a usable start value.
                 StartDateTime = (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
 
-                if (str.StartsWith("<?xml version"))
+                if (headerText.StartsWith("<?xml version"))
                 {
                     XmlDocument doc;
 
                     try
                     {
                         doc = new XmlDocument();
-                        doc.LoadXml(str);
+                        doc.LoadXml(headerText);
                     }
                     catch // to many reasons to bother with cathing exceptions
                     {
@@ -371,8 +371,8 @@ namespace Brirolix.LFCT.Sentinel
                     if (!string.IsNullOrEmpty(_version) && MeasurementName.Equals("FWD PDV", StringComparison.InvariantCultureIgnoreCase))
                     {
                         // Searches the whole header text, not only the Version attribute.
-                        var matcheVersion = Regex.Match(str, @"(1\.15)\..*?\-(20140911)");
-                        if (matcheVersion.Success)
+                        var versionMatch = Regex.Match(headerText, @"(1\.15)\..*?\-(20140911)");
+                        if (versionMatch.Success)
                         {
                             DividedCFby2 = true;
                         }
@@ -388,26 +388,26 @@ namespace Brirolix.LFCT.Sentinel
 
                     try
                     {
-                        string str2 = GetXmlAttribute(nodeData, "Endianess");
+                        string attributeValue = GetXmlAttribute(nodeData, "Endianess");
 
-                        if (!string.IsNullOrEmpty(str2))
+                        if (!string.IsNullOrEmpty(attributeValue))
                         {
                             // Enum.Parse is case-sensitive here and throws on unknown text, which
                             // clears success in the catch below.
-                            Endiness = (SentinelEndianesses)Enum.Parse(typeof(SentinelEndianesses), str2);
+                            Endiness = (SentinelEndianesses)Enum.Parse(typeof(SentinelEndianesses), attributeValue);
                         }
 
-                        str2 = GetXmlAttribute(nodeData, "FieldsOrder");
+                        attributeValue = GetXmlAttribute(nodeData, "FieldsOrder");
 
-                        if (!string.IsNullOrEmpty(str2))
+                        if (!string.IsNullOrEmpty(attributeValue))
                         {
-                            FieldsOrder = (SentinelFieldsOrders)Enum.Parse(typeof(SentinelFieldsOrders), str2);
+                            FieldsOrder = (SentinelFieldsOrders)Enum.Parse(typeof(SentinelFieldsOrders), attributeValue);
                         }
 
-                        str2 = GetXmlAttribute(nodeData, "Samples");
-                        if (!string.IsNullOrEmpty(str2))
+                        attributeValue = GetXmlAttribute(nodeData, "Samples");
+                        if (!string.IsNullOrEmpty(attributeValue))
                         {
-                            NumberOfSamples = int.Parse(str2);
+                            NumberOfSamples = int.Parse(attributeValue);
                         }
                     }
                     catch
