@@ -221,7 +221,7 @@ namespace Brirolix.LFCT
                     throw new FormatException("Unreadable date: " + date);
                 return 0;
             }
-            return (long)(time - new DateTime(1970, 1, 1)).TotalSeconds;
+            return (long)(time - DateTime.UnixEpoch).TotalSeconds;
         }
 
         protected static bool CompareArray(byte[] first, byte[] second)

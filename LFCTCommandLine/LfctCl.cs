@@ -11,7 +11,7 @@ namespace LFCTCommandLine
             // Each verb class maps to one handler, and every handler returns the process exit
             // code. When parsing fails, HandleErrors supplies -4, which is distinct from the -1 to
             // -3 codes in LfctClError.
-            int returnCode = Parser.Default.ParseArguments<Update, TieListToCsv, TieListToCpd,
+            return Parser.Default.ParseArguments<Update, TieListToCsv, TieListToCpd,
                                                                 NtpClientToServices, NtpServerToServices,
                                                                 WiresharkToServices>(args)
 
@@ -24,7 +24,6 @@ namespace LFCTCommandLine
                     (WiresharkToServices opts) => RunWiresharkToServices(opts),
                     errs => HandleErrors()
                     );
-            return returnCode;
         }
 
         /// <summary>
@@ -41,8 +40,7 @@ namespace LFCTCommandLine
 
         private static int RunUpdate(Update opts)
         {
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.ToNewest, opts.Verbose);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.ToNewest, opts.Verbose);
         }
 
         private static int RunTieListToCsv(TieListToCsv opts)
@@ -74,8 +72,7 @@ namespace LFCTCommandLine
                     throw new ArgumentException("Unrecognised message type requested");
             }
 
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, conversionType, opts.Verbose, conversionOptions);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, conversionType, opts.Verbose, conversionOptions);
         }
 
         private static int RunTieListToCpd(TieListToCpd opts)
@@ -103,8 +100,7 @@ namespace LFCTCommandLine
                     throw new ArgumentException("Unrecognised message type requested");
             }
 
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, conversionType, opts.Verbose, conversionOptions);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, conversionType, opts.Verbose, conversionOptions);
         }
 
         /// <summary>
@@ -112,20 +108,17 @@ namespace LFCTCommandLine
         /// </summary>
         private static int RunNtpClientToServices(NtpClientToServices opts)
         {
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.NtpClientToServices, opts.Verbose);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.NtpClientToServices, opts.Verbose);
         }
 
         private static int RunNtpServerToServices(NtpServerToServices opts)
         {
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.NtpServerToServices, opts.Verbose);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.NtpServerToServices, opts.Verbose);
         }
 
         private static int RunWiresharkToServices(WiresharkToServices opts)
         {
-            int res = LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.WiresharkToServices, opts.Verbose);
-            return res;
+            return LfctClAction.DoUpdate(opts.Input, opts.Output, LFCTConversionType.WiresharkToServices, opts.Verbose);
         }
     }
 }

@@ -77,9 +77,7 @@ namespace LFCTCommandLine
 
             LFCTConverter converter = new LFCTConverter(items);
 
-            int processedFiles = converter.Convert(false, new LFCConversionOptions { ConversionTarget = LFCConversionTarget.Latest});
-
-            return processedFiles;
+            return converter.Convert(false, new LFCConversionOptions { ConversionTarget = LFCConversionTarget.Latest});
         }
 
         private static void DisplayCommandLine(string[] args)

@@ -41,7 +41,6 @@ namespace Brirolix.LFCT.Mode1588
             // Each candidate header type gets a fresh read from the start of the file before it is
             // parsed.
             ReopenFile();
-            ReopenFile();
             SetType(typeof(Mode1588_Csv_006));
             var v006 = (Mode1588_Csv_006)readHeader();
             // All 0.0x files are read with one parser; the version text comes from the "Paragon
@@ -201,9 +200,7 @@ namespace Brirolix.LFCT.Mode1588
         /// </summary>
         public string ConvertSamplesFrom006ToV1(object samples, int count)
         {
-            var s = (string)samples;
-            var s1 = s.Replace("0x", "");
-            var samp = s1.Replace(" ", "").Split(',');
+            var samp = ((string)samples).Replace("0x", "").Replace(" ", "").Split(',');
             // A short row, one with fewer than the 61 fields that the loop below swaps, keeps its
             // timestamp and gets 60 zero bytes, ending with a trailing comma.
             if (samp.Length < 61)
@@ -306,13 +303,11 @@ namespace Brirolix.LFCT.Mode1588
         }
         public string ConvertSamplesFromV1ToV2(object samples, int count)
         {
-            var s = (string)samples;
-            return s;
+            return (string)samples;
         }
         public string ConvertSamplesFromV2ToV3(object samples, int count)
         {
-            var s = (string)samples;
-            return s;
+            return (string)samples;
         }
         /// <summary>
         /// Builds the binary header from the fully upgraded V3 header and keeps it in _header for
@@ -400,10 +395,8 @@ namespace Brirolix.LFCT.Mode1588
         {
             try
             {
-                var s = (StringSamples)samples;
-                var x = s.Samples;
                 count = 1;
-                var fields = x.Split(',').Select(item => item.Trim()).ToArray();
+                var fields = ((StringSamples)samples).Samples.Split(',').Select(item => item.Trim()).ToArray();
                 // The first field is always added to the running value. For example, rows 100 and
                 // 50 give 100 and then 150 when DeltaMode is 1, because the running value then
                 // tracks the last absolute time, but 100 and 50 when it is not.

@@ -34,8 +34,6 @@ namespace Brirolix.LFCT.NTP
         {
             ReopenFile();
 
-            ReopenFile();
-
             this.setType(typeof(NTP_Csv_V1));
 
             // The cast holds only because setType registered NTP_Csv_V1 just above, so that call

@@ -24,8 +24,6 @@ namespace Brirolix.LFCT.RawToD
 
         public override bool Recognize(LFCConversionOptions conversionOptions)
         {
-            ReopenFile();
-
             bool result;
 
             var magicNumber = new byte[]

@@ -253,7 +253,7 @@ namespace Brirolix.LFCT.Sentinel
             // Reads at most 64 KiB, so an XML header must fit in that block; a longer header is
             // cut at the buffer end and then fails to load as XML.
             var tempBuffer = new byte[0x10000];
-            int bytesRead = reader.Read(tempBuffer, 0, 0x10000);
+            int bytesRead = reader.Read(tempBuffer, 0, tempBuffer.Length);
 
             OtaTestConfigInfo = new SupportingObjects.OtaTestConfigInfo();
 
@@ -274,7 +274,7 @@ namespace Brirolix.LFCT.Sentinel
 
                 // Defaults to the current time, so a missing or unparsable Time attribute still
                 // leaves a usable start value.
-                StartDateTime = (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
+                StartDateTime = (long)(DateTime.Now - DateTime.UnixEpoch).TotalSeconds;
 
                 if (headerText.StartsWith("<?xml version"))
                 {
@@ -295,8 +295,7 @@ namespace Brirolix.LFCT.Sentinel
 
                     // System
                     var systemNode = doc.SelectSingleNode("/FileDescription/Settings/identity");
-                    string serialNumberVal = GetXmlAttribute(systemNode, "serial_number");
-                    SerialNumber = !string.IsNullOrEmpty(serialNumberVal) ? serialNumberVal : string.Empty;
+                    SerialNumber = GetXmlAttribute(systemNode, "serial_number");
 
                     // Measurements
                     var measureNode = doc.SelectSingleNode("/FileDescription/Settings/measure");
@@ -351,7 +350,7 @@ namespace Brirolix.LFCT.Sentinel
                     try
                     {
                         var date = DateTime.Parse(GetXmlAttribute(nodeData, "Time"), BasePacketFile.UkCulture);
-                        StartDateTime = (long)(date - new DateTime(1970, 1, 1)).TotalSeconds;
+                        StartDateTime = (long)(date - DateTime.UnixEpoch).TotalSeconds;
                     }
                     catch // to many reasons to bother with catching exceptions
                     {
@@ -513,8 +512,8 @@ namespace Brirolix.LFCT.Sentinel
                                 // The NTP and PTP settings live in sibling nodes under ptp_synce,
                                 // and the choice depends on the measurement name.
                                 var ptpSynceNode = MeasurementName.ToUpper().Contains("NTP")
-                                    ? channelNode?.SelectSingleNode(String.Format("ptp_synce/ntp"))
-                                    : channelNode?.SelectSingleNode(String.Format("ptp_synce/ptp"));
+                                    ? channelNode?.SelectSingleNode("ptp_synce/ntp")
+                                    : channelNode?.SelectSingleNode("ptp_synce/ptp");
 
                                 var tmVal = GetXmlAttribute(ptpSynceNode, "normalize_delays").ToLowerInvariant();
                                 // The data is time error only when delay normalisation is off; an
@@ -576,7 +575,7 @@ namespace Brirolix.LFCT.Sentinel
                                         }
                                     }
 
-                                    var ethernetNode = channelNode?.SelectSingleNode(String.Format("ptp_synce/ethernet"));
+                                    var ethernetNode = channelNode?.SelectSingleNode("ptp_synce/ethernet");
                                     SlaveAddress = GetXmlAttribute(ethernetNode, "ip_address");
 
                                     var vlanEnabled = GetXmlAttribute(ethernetNode, "vlan_enabled");
@@ -606,8 +605,7 @@ namespace Brirolix.LFCT.Sentinel
                         {
                             // Expands the short reference names, for example "Ext" becomes
                             // "External".
-                            freqRef = freqRef.Replace("Int", "Internal - Rb").Replace("Ext", "External");
-                            FrequencyRef = freqRef;
+                            FrequencyRef = freqRef.Replace("Int", "Internal - Rb").Replace("Ext", "External");
                         }
                         var ethIntf = GetXmlAttribute(channelNode, "ethernet_interface");
                         if (!string.IsNullOrEmpty(ethIntf))
@@ -644,22 +642,19 @@ namespace Brirolix.LFCT.Sentinel
         {
             // Writes a single-line XML header ending in a line feed, the same layout that
             // LoadHeader scans for.
-            var date = new DateTime(1970, 1, 1).AddSeconds(StartDateTime);
-            string mtype = MeasurementType.ToString();
+            var date = DateTime.UnixEpoch.AddSeconds(StartDateTime);
 
             var header = string.Format(
                 "<?xml version=\"1.0\" ?><FileDescription><Application Name=\"WanderView for STA-61\" Version=\"{4}\" /><Instrument Type=\"Sentinel\" IDN = \"Brirolix, Sentinel, 185016, 1.13.1561-20130816\" /><Data Date=\"\" Time=\"{0}\" MeasMode=\"\" Function=\"{1}\" MeasDesc=\"{2}\"  Channel=\"{3}\" /><Settings> <measure><transparent_mode state=\"{5}\" normalize_delays=\"off\" /></measure></Settings></FileDescription>\n",
                 date.ToString(BasePacketFile.UkCulture),
-                mtype,
+                MeasurementType,
                 MeasurementName,
                 Channel,
                 _version,
-                TransparentModeState).ToCharArray();
+                TransparentModeState);
             // UTF-16 encoding without a byte order mark, to match the Unicode decoding in
             // LoadHeader.
-            var strBytes = System.Text.Encoding.Unicode.GetBytes(header); 
-
-            writer.Write(strBytes);
+            writer.Write(System.Text.Encoding.Unicode.GetBytes(header));
         }
 
         private string GetXmlAttribute(XmlNode node, string attributeName)
@@ -685,7 +680,7 @@ namespace Brirolix.LFCT.Sentinel
             // Reads the raw 64-bit pattern and reinterprets it as a double; the byte order follows
             // ReadStruct.
             var val = (long)reader.ReadStruct(typeof(long), out size);
-            return BitConverter.ToDouble(System.BitConverter.GetBytes(val), 0);
+            return BitConverter.ToDouble(BitConverter.GetBytes(val), 0);
         }
 
         /// <summary>
@@ -700,7 +695,7 @@ namespace Brirolix.LFCT.Sentinel
                 return SentinelMeasurmentType.TIE;
             }
 
-            var measurementNameUpper = (measurementName).ToUpperInvariant();
+            var measurementNameUpper = measurementName.ToUpperInvariant();
 
             if (measurementNameUpper.Contains("TIE"))
             {

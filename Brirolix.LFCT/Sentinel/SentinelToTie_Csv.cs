@@ -116,12 +116,8 @@ namespace Brirolix.LFCT.Sentinel
                 }
                 else
                 {
-                    double val2;
-                    if (Double.TryParse(samples[1].Trim(), NumberStyles.Float, UkCulture, out val2))
-                    {
-                        ((SentinelSamplePdvArray)_samples).Samples[0].Timestamp = ts;
-                        ((SentinelSamplePdvArray)_samples).Samples[0].Value = (val2 / _multiplier);
-                    }
+                    ((SentinelSamplePdvArray)_samples).Samples[0].Timestamp = ts;
+                    ((SentinelSamplePdvArray)_samples).Samples[0].Value = (val / _multiplier);
                 }
             }
             else
@@ -161,7 +157,7 @@ namespace Brirolix.LFCT.Sentinel
 
         public override string MeasureName()
         {
-            var header =((SentinelTieHeader_Csv)this._header);
+            var header = (SentinelTieHeader_Csv)this._header;
             var name = header.MeasurementName;
             if (string.IsNullOrEmpty(name))
             {
@@ -173,7 +169,7 @@ namespace Brirolix.LFCT.Sentinel
 
         public override CpwTieSampleArray GetTie(ref int count)
         {
-            var samples = _samples as Brirolix.LFCT.CpdToCpw.CpwTieSampleArray;
+            var samples = _samples as CpwTieSampleArray;
             if (samples != null)
             {
                 return samples;
